@@ -67,6 +67,7 @@ public class GameTests
 		Run("hover", "press");
 		Assert.Equal("Goodies: 10", game.pointsText.text);
 		Assert.Equal("+10", game.additionPointsText.text);
+		Assert.InRange(game.additionPointsText.alpha, 0.9f, 1f);
 		Run("wait 1", "press");
 		Assert.Equal(0, game.additionPointsText.alpha);
 		Assert.Equal(0, game.additionPointsText.rectTransform.anchoredPosition.y);
