@@ -59,7 +59,7 @@ public class GameManager : MonoBehaviour
 		preGameUI.SetActive(false);
 		postGameUI.SetActive(false);
 
-		run = 1;
+		run = 0;
 
 		additionPointsText.alpha = 0;
 
@@ -139,7 +139,7 @@ public class GameManager : MonoBehaviour
 				// The countdown is shown only while the alive index is above 5.
 				if (currentAliveStatus > 5)
 				{
-					countdownText.text = string.Format("Next Light eta {0:00} sec", delaySeconds + 1);
+					countdownText.text = string.Format("Next Light eta {0:00} sec", delaySeconds);
 				}
 				else
 				{

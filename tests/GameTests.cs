@@ -40,7 +40,7 @@ public class GameTests
 		Assert.False(game.preGameUI.activeSelf);
 		Assert.True(AllLit());
 		Assert.Equal("Goodies: 0", game.pointsText.text);
-		Assert.Equal("Next Light eta 03 sec", game.countdownText.text);
+		Assert.Equal("Next Light eta 02 sec", game.countdownText.text);
 	}
 
 	[Fact]
